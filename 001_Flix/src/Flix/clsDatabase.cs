@@ -492,12 +492,15 @@ namespace Flix
             var movies = GetMovies();
             var theatres = GetMovieTheatres();
             IEnumerable<ShowTimeInfo> result = null;
-            // Showtimes are matched to movies by name here, not by MovieID.
+            // Showtimes are matched to movies by name here, not by MovieID. A film listed under
+            // several regions has a row for each, so the movie row of the theatre's region is
+            // the one joined.
             result = from _theatres in theatres
                          from _showtimes in showtimes
                          from _movies in movies
                          where _theatres.TheatreID == _showtimes.TheatreID
                          where _movies.MovieName == _showtimes.MovieName
+                         where _movies.Region == _theatres.Region && Regions.Contains(_theatres.Region)
                          where _movies.MovieName == MovieName.Replace("&&", "&amp;")
                          select new ShowTimeInfo { TheatreName = _theatres.TheatreName, ShowTimeDay = _showtimes.ShowTimeDay, ShowTimeTimes = _showtimes.ShowTimeTimes };
             return result.ToList();
