@@ -37,7 +37,9 @@ def films_by_id(site):
 def listing(site, zip_code):
     lab = site["labels"]
     found = [c for c in site["cinemas"] if c["postcode"].upper().startswith(zip_code.upper())]
-    if not zip_code or not found:
+    if not zip_code:
+        raise ValueError("no postcode to search for")
+    if not found:
         return page("<p>" + lab["no_cinemas"] + "</p>")
     regions = []
     for c in found:

@@ -19,6 +19,8 @@ namespace Flix
             spcMovies.Dock = DockStyle.Fill;
             spcMovies.TitleText = "Movies";
             this.Controls.Add(spcMovies);
+            this.Menu = new MainMenu();
+            this.Menu.MenuItems.Add("Back", delegate { this.Close(); });
             foreach (clsMovie m in clsDatabase.GetMovies())
             {
                 MovieInfoControl.MovieInfoControl c = (MovieInfoControl.MovieInfoControl)spcMovies.GetControl(m.MovieName);

@@ -24,6 +24,8 @@ namespace Flix
                 lvShowTimes.Items.Add(new ListViewItem(new string[] { name, s.ShowTimeDay, s.ShowTimeTimes.Trim().Replace('\t', ' ') }));
             }
             this.Controls.Add(lvShowTimes);
+            this.Menu = new MainMenu();
+            this.Menu.MenuItems.Add("Back", delegate { this.Close(); });
             this.ClientSize = new System.Drawing.Size(240, 268);
             this.Text = Title;
         }

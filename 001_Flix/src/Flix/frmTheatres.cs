@@ -18,6 +18,8 @@ namespace Flix
             spcTheatres.Dock = DockStyle.Fill;
             spcTheatres.TitleText = "Cinemas";
             this.Controls.Add(spcTheatres);
+            this.Menu = new MainMenu();
+            this.Menu.MenuItems.Add("Back", delegate { this.Close(); });
             foreach (clsMovieTheatre t in clsDatabase.GetMovieTheatres())
             {
                 TheatreInfoControl.TheatreInfoControl c = new TheatreInfoControl.TheatreInfoControl();
