@@ -25,15 +25,24 @@ namespace Tests
         [OneTimeSetUp]
         public void StartServer()
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            Port = FreePort();
             string script = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "stubs", "listings", "server.py");
             server = Process.Start(new ProcessStartInfo("python3", "\"" + script + "\" " + Port) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             server.BeginErrorReadLine();
             server.StandardOutput.ReadLine();
             UseProxy(Port);
+        }
+
+        /// <summary>
+        /// A loopback port that nothing listens on.
+        /// </summary>
+        internal static int FreePort()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
         }
 
         [OneTimeTearDown]

@@ -84,11 +84,7 @@ namespace Tests
         [Test]
         public void NoServerGivesStatusZero()
         {
-            System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            closed.Start();
-            int port = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
-            closed.Stop();
-            Support.UseProxy(port);
+            Support.UseProxy(Support.FreePort());
             Assert.AreEqual("Request returned status code 0", Update("France", "750", false));
         }
     }
