@@ -49,15 +49,15 @@ def listing(site, zip_code):
     cinemas = ["<option value=\"\">%s</option>" % lab["all_cinemas"]]
     movies = ["<option value=\"\">%s</option>" % lab["all_films"]]
     for region in regions:
-        header = "<option disabled=\"disabled\">---%s:</option>" % html.escape(region)
+        header = "<option disabled=\"disabled\">---%s:</option>" % html.escape(region, quote=False)
         cinemas.append(header)
         movies.append(header)
         shown = []
         for c in found:
             if c["region"] == region:
-                cinemas.append("<option value=\"%d\">%s</option>" % (c["id"], html.escape(c["name"])))
+                cinemas.append("<option value=\"%d\">%s</option>" % (c["id"], html.escape(c["name"], quote=False)))
                 shown += [int(f) for f in c["showtimes"] if int(f) not in shown]
-        movies += ["<option value=\"%d\">%s</option>" % (f, html.escape(films[f]["name"])) for f in sorted(shown)]
+        movies += ["<option value=\"%d\">%s</option>" % (f, html.escape(films[f]["name"], quote=False)) for f in sorted(shown)]
     return page("<form><select name=\"cid\">\n" + "\n".join(cinemas) + "\n</select>\n<select name=\"mid\">\n"
                 + "\n".join(movies) + "\n</select></form>")
 
@@ -68,7 +68,7 @@ def cinema_info(site, cid):
     if c is None:
         return None
     return page("<div><ul><li>%s</li><p>%s</p><p class=\"cineaddress\">%s</p>\n<dl><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>%s</dd></dl></div>"
-                % (html.escape(c["name"]), c["phone"], "<br />".join(html.escape(a) for a in c["address"]),
+                % (html.escape(c["name"], quote=False), c["phone"], "<br />".join(html.escape(a, quote=False) for a in c["address"]),
                    lab["screens"], c["screens"], lab["sound"], c["sound"], lab["facilities"], c["facilities"]))
 
 
@@ -78,7 +78,7 @@ def showtimes(site, mid, cid):
     film = films_by_id(site).get(mid)
     if c is None or film is None:
         return None
-    name = html.escape(film["name"])
+    name = html.escape(film["name"], quote=False)
     head = "<div><h4><a href=\"/movies/info-%d.html\">%s</a></h4>\n" % (mid, name)
     times = c["showtimes"].get(str(mid))
     if not times:
@@ -97,9 +97,9 @@ def film_info(site, host, mid):
     f = films_by_id(site).get(mid)
     if f is None:
         return None
-    cast = "".join("<a href=\"/person/%d\">%s</a>, " % (i, html.escape(a)) for i, a in enumerate(f["cast"]))
+    cast = "".join("<a href=\"/person/%d\">%s</a>, " % (i, html.escape(a, quote=False)) for i, a in enumerate(f["cast"]))
     return page("<h3>%s</h3><p>%s</p><p>%s: %s</p>\n<dl><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>-</dd></dl>\n<img src=\"http://%s/posters/%d.png\" width='80' height='118'>"
-                % (lab["synopsis"], html.escape(f["synopsis"]), lab["director"], html.escape(f["director"]), lab["cast"], cast, lab["director"], html.escape(f["director"]),
+                % (lab["synopsis"], html.escape(f["synopsis"], quote=False), lab["director"], html.escape(f["director"], quote=False), lab["cast"], cast, lab["director"], html.escape(f["director"], quote=False),
                    lab["duration"], f["duration"], lab["site"], host, mid))
 
 
