@@ -30,6 +30,11 @@ def page(body):
     return "<html><head><meta charset=\"utf-8\"></head><body>\n" + body + "\n</body></html>\n"
 
 
+def text(s):
+    """s escaped for a page: only &, < and > become entities, quotes stay as they are."""
+    return html.escape(s, quote=False)
+
+
 def films_by_id(site):
     return {f["id"]: f for f in site["films"]}
 
@@ -49,15 +54,15 @@ def listing(site, zip_code):
     cinemas = ["<option value=\"\">%s</option>" % lab["all_cinemas"]]
     movies = ["<option value=\"\">%s</option>" % lab["all_films"]]
     for region in regions:
-        header = "<option disabled=\"disabled\">---%s:</option>" % html.escape(region, quote=False)
+        header = "<option disabled=\"disabled\">---%s:</option>" % text(region)
         cinemas.append(header)
         movies.append(header)
         shown = []
         for c in found:
             if c["region"] == region:
-                cinemas.append("<option value=\"%d\">%s</option>" % (c["id"], html.escape(c["name"], quote=False)))
+                cinemas.append("<option value=\"%d\">%s</option>" % (c["id"], text(c["name"])))
                 shown += [int(f) for f in c["showtimes"] if int(f) not in shown]
-        movies += ["<option value=\"%d\">%s</option>" % (f, html.escape(films[f]["name"], quote=False)) for f in sorted(shown)]
+        movies += ["<option value=\"%d\">%s</option>" % (f, text(films[f]["name"])) for f in sorted(shown)]
     return page("<form><select name=\"cid\">\n" + "\n".join(cinemas) + "\n</select>\n<select name=\"mid\">\n"
                 + "\n".join(movies) + "\n</select></form>")
 
@@ -68,7 +73,7 @@ def cinema_info(site, cid):
     if c is None:
         return None
     return page("<div><ul><li>%s</li><p>%s</p><p class=\"cineaddress\">%s</p>\n<dl><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>%s</dd></dl></div>"
-                % (html.escape(c["name"], quote=False), c["phone"], "<br />".join(html.escape(a, quote=False) for a in c["address"]),
+                % (text(c["name"]), c["phone"], "<br />".join(text(a) for a in c["address"]),
                    lab["screens"], c["screens"], lab["sound"], c["sound"], lab["facilities"], c["facilities"]))
 
 
@@ -78,7 +83,7 @@ def showtimes(site, mid, cid):
     film = films_by_id(site).get(mid)
     if c is None or film is None:
         return None
-    name = html.escape(film["name"], quote=False)
+    name = text(film["name"])
     head = "<div><h4><a href=\"/movies/info-%d.html\">%s</a></h4>\n" % (mid, name)
     times = c["showtimes"].get(str(mid))
     if not times:
@@ -97,9 +102,9 @@ def film_info(site, host, mid):
     f = films_by_id(site).get(mid)
     if f is None:
         return None
-    cast = "".join("<a href=\"/person/%d\">%s</a>, " % (i, html.escape(a, quote=False)) for i, a in enumerate(f["cast"]))
+    cast = "".join("<a href=\"/person/%d\">%s</a>, " % (i, text(a)) for i, a in enumerate(f["cast"]))
     return page("<h3>%s</h3><p>%s</p><p>%s: %s</p>\n<dl><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>%s</dd><dt>%s</dt><dd>-</dd></dl>\n<img src=\"http://%s/posters/%d.png\" width='80' height='118'>"
-                % (lab["synopsis"], html.escape(f["synopsis"], quote=False), lab["director"], html.escape(f["director"], quote=False), lab["cast"], cast, lab["director"], html.escape(f["director"], quote=False),
+                % (lab["synopsis"], text(f["synopsis"]), lab["director"], text(f["director"]), lab["cast"], cast, lab["director"], text(f["director"]),
                    lab["duration"], f["duration"], lab["site"], host, mid))
 
 
@@ -130,20 +135,21 @@ def answer(url):
     if site is None:
         return 404, "text/html", page("Unknown host")
     number = lambda name: int(query[name][0])
-    body, kind = None, "text/html; charset=utf-8"
+    in_path = re.search(r"\d+", path)
+    body = None
     if path in ("/cinemas/", "/cinemas/index.html") and query.get("sp") == ["sel"]:
         body = listing(site, query.get("zip", [""])[0])
     elif path == "/cinemas/index.html" and query.get("sp") == ["mov"]:
         body = showtimes(site, number("mid"), number("cid"))
     elif re.fullmatch(r"/\w+/info-mov-\d+\.html", path):
-        body = cinema_info(site, int(re.search(r"\d+", path).group()))
+        body = cinema_info(site, int(in_path.group()))
     elif re.fullmatch(r"/movies/info-\d+\.html", path):
-        body = film_info(site, host, int(re.search(r"\d+", path).group()))
-    elif re.fullmatch(r"/posters/\d+\.png", path) and int(re.search(r"\d+", path).group()) in films_by_id(site):
-        return 200, "image/png", poster(int(re.search(r"\d+", path).group()))
+        body = film_info(site, host, int(in_path.group()))
+    elif re.fullmatch(r"/posters/\d+\.png", path) and int(in_path.group()) in films_by_id(site):
+        return 200, "image/png", poster(int(in_path.group()))
     if body is None:
         return 404, "text/html", page("Not found")
-    return 200, kind, body
+    return 200, "text/html; charset=utf-8", body
 
 
 class Handler(BaseHTTPRequestHandler):
