@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Flix;
 using NUnit.Framework;
@@ -49,22 +51,56 @@ namespace Tests
             Assert.AreEqual("750", core.PostCode);
         }
 
-        [TestCase("51.5014,-0.1419", "SW1A")]
-        [TestCase(null, "SW1")]
-        public void GpsFillsTheNearestPostcodeOnlyWithAFix(string fix, string expected)
+        [TestCase("51.5014,-0.1419", "en-GB", "SW1A")]
+        [TestCase("51.5014,-0.1419", "de-DE", "SW1A")]
+        [TestCase(null, "en-GB", "SW1")]
+        public void GpsFillsTheNearestPostcodeOnlyWithAFix(string fix, string culture, string expected)
         {
             Environment.SetEnvironmentVariable("FLIX_GPS", fix);
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                Assert.AreEqual(expected, Support.Find<TextBox>(GpsLookup(), "txtPostCode").Text);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
+        [Test]
+        public void AGeocoderErrorIsShownAndThePostcodeKept()
+        {
+            Environment.SetEnvironmentVariable("FLIX_GPS", "51.5014,-0.1419");
+            Support.UseProxy(Support.FreePort());
+            try
+            {
+                frmConfig dialog = GpsLookup();
+                Assert.AreEqual("SW1", Support.Find<TextBox>(dialog, "txtPostCode").Text);
+                StringAssert.StartsWith("Error: ", Support.Find<Label>(dialog, "lblStatus").Text);
+            }
+            finally
+            {
+                Support.UseProxy(Support.Port);
+            }
+        }
+
+        /// <summary>
+        /// Presses GPS in the dialog over postcode SW1 and returns the dialog once the lookup has
+        /// ended, or after 3 seconds.
+        /// </summary>
+        static frmConfig GpsLookup()
+        {
             frmConfig dialog = new frmConfig(Support.Settings("United Kingdom", "SW1", false));
-            TextBox postcode = Support.Find<TextBox>(dialog, "txtPostCode");
-            string found = null;
+            Label status = Support.Find<Label>(dialog, "lblStatus");
             Support.WhileShown(dialog, delegate
             {
                 Support.Find<Button>(dialog, "cmdGPS").PerformClick();
-                Support.PumpUntil(delegate { return postcode.Text != "SW1"; }, 3000);
-                found = postcode.Text;
+                Support.PumpUntil(delegate { return status.Text == "" || status.Text.StartsWith("Error"); }, 3000);
                 dialog.Close();
             });
-            Assert.AreEqual(expected, found);
+            return dialog;
         }
     }
 }

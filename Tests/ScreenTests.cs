@@ -105,6 +105,29 @@ namespace Tests
         }
 
         [Test]
+        public void RemovingTheShownPaneShowsTheNextAndKeepsTheOrder()
+        {
+            SlideyPaneControl.SlideyPaneControl pane = new SlideyPaneControl.SlideyPaneControl();
+            Label[] panes = { new Label(), new Label(), new Label(), new Label() };
+            Form screen = new Form();
+            screen.Controls.Add(pane);
+            for (int i = 0; i < 3; i++) pane.AddControl(panes[i]);
+            pane.InitControl();
+            screen.Show();
+            pane.RemoveControl(1);
+            Assert.IsNull(panes[0].Parent);
+            Assert.IsTrue(panes[1].Visible);
+            pane.AddControl(panes[3]);
+            pane.InitControl();
+            Button right = Support.Find<Button>(pane, "cmdPanelRight");
+            right.PerformClick();
+            right.PerformClick();
+            Assert.IsTrue(panes[3].Visible);
+            Assert.IsFalse(right.Enabled);
+            screen.Dispose();
+        }
+
+        [Test]
         public void AFilmInTwoRegionsIsOneControlWithItsShowTimes()
         {
             frmMovies screen = new frmMovies(core);

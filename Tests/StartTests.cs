@@ -22,6 +22,9 @@ namespace Tests
                 Assert.IsTrue(File.Exists(Path.Combine(clsSupport.GetAppPath(), "FlixData" + table + ".xml")), table);
                 Assert.IsTrue(File.Exists(Path.Combine(clsSupport.GetAppPath(), "FlixData" + table + ".xsd")), table);
             }
+            // The next start reads the tables from the new files, even when nothing was saved
+            // in between.
+            Support.Restart();
             Assert.IsTrue(clsDatabase.tbMovies.Columns.Contains("MoviePoster"));
             clsCore core = new clsCore();
             core.GetConfig();

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Flix;
@@ -153,6 +154,52 @@ namespace Tests
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
+        }
+    }
+
+    /// <summary>
+    /// A proxy of the tests' own in front of the listing stand-in, until it is disposed: every page
+    /// goes through change(url, page) on its way to the program.
+    /// </summary>
+    class ChangedPages : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+
+        internal ChangedPages(Func<string, string, string> change)
+        {
+            int port = Support.FreePort();
+            listener.Prefixes.Add("http://*:" + port + "/");
+            listener.Start();
+            new Thread(delegate ()
+            {
+                while (true)
+                {
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch (Exception) { return; }
+                    string url = context.Request.RawUrl;
+                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+                    request.Proxy = new WebProxy("http://127.0.0.1:" + Support.Port);
+                    HttpWebResponse answer;
+                    try { answer = (HttpWebResponse)request.GetResponse(); }
+                    catch (WebException e) { answer = (HttpWebResponse)e.Response; }
+                    context.Response.StatusCode = (int)answer.StatusCode;
+                    context.Response.ContentType = answer.ContentType;
+                    MemoryStream body = new MemoryStream();
+                    using (answer) answer.GetResponseStream().CopyTo(body);
+                    byte[] data = body.ToArray();
+                    if (context.Response.ContentType.StartsWith("text/html"))
+                        data = Encoding.UTF8.GetBytes(change(url, Encoding.UTF8.GetString(data)));
+                    context.Response.OutputStream.Write(data, 0, data.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            Support.UseProxy(port);
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+            Support.UseProxy(Support.Port);
         }
     }
 }

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Flix;
 using NUnit.Framework;
 
@@ -63,6 +65,55 @@ namespace Tests
             StringAssert.IsMatch(@"^(\t\d\d:\d\d)+$", showtimes[0].ShowTimeTimes);
             StringAssert.Contains(cinema, File.ReadAllText(Path.Combine(clsSupport.GetAppPath(), "FlixDataTheatres.xml")));
             StringAssert.Contains(showtimes[0].ShowTimeDay, File.ReadAllText(Path.Combine(clsSupport.GetAppPath(), "FlixDataShowtimes.xml")));
+        }
+
+        static readonly object[] Countries =
+        {
+            new object[] { "United Kingdom", "SW1" },
+            new object[] { "United States & Canada", "100" },
+            new object[] { "Deutschland", "10" },
+            new object[] { "France", "750" },
+        };
+
+        /// <summary>
+        /// Updates with some of the stand-in's pages changed on their way: the films' pages when
+        /// film is set, else the showtime pages.
+        /// </summary>
+        string UpdateWithChangedPages(string Country, string PostCode, bool film, Func<string, string> change)
+        {
+            using (new ChangedPages((url, page) => url.Contains(film ? "/movies/info-" : "sp=mov") ? change(page) : page))
+                return Update(Country, PostCode, false);
+        }
+
+        [TestCaseSource(nameof(Countries))]
+        public void ASynopsisThatIsTheLastParagraphIsRead(string country, string postcode)
+        {
+            // Without the director's paragraph, the synopsis is the page's last paragraph.
+            Assert.AreEqual("Request OK", UpdateWithChangedPages(country, postcode, true, page => Regex.Replace(page, "</p><p>[^<]*</p>", "</p>")));
+            foreach (clsMovie m in clsDatabase.GetMovies())
+            {
+                StringAssert.DoesNotContain("<", m.MovieSynopsis);
+                StringAssert.EndsWith(".", m.MovieSynopsis);
+            }
+        }
+
+        [TestCaseSource(nameof(Countries))]
+        public void ALastDayWithoutTimesIsLeftOut(string country, string postcode)
+        {
+            Assert.AreEqual("Request OK", UpdateWithChangedPages(country, postcode, false, page => page.Replace("\n</table>", "\n<tr><th scope=\"row\" align=\"right\" rowspan=\"2\">Sat 19/12</th></tr>\n</table>")));
+            List<clsShowtime> showtimes = clsDatabase.GetShowTimeList();
+            Assert.IsNotEmpty(showtimes);
+            foreach (clsShowtime s in showtimes)
+                StringAssert.IsMatch(@"^(\t\d\d:\d\d)+$", s.ShowTimeTimes);
+        }
+
+        [TestCaseSource(nameof(Countries))]
+        public void AShowTimesPageWithoutATableGivesNoShowTimes(string country, string postcode)
+        {
+            Assert.AreEqual("Request OK", UpdateWithChangedPages(country, postcode, false, page => Regex.Replace(page, "<table>.*</table>", "", RegexOptions.Singleline)));
+            Assert.IsEmpty(clsDatabase.GetShowTimeList());
+            Assert.IsNotEmpty(clsDatabase.GetMovieTheatres());
+            Assert.IsTrue(clsDatabase.GetMovies().TrueForAll(m => m.MovieSynopsis.EndsWith(".")));
         }
 
         [Test]

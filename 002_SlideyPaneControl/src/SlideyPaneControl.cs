@@ -158,7 +158,24 @@ namespace SlideyPaneControl
 
         public void RemoveControl(int ControlIndex)
         {
-            ControlList.Remove(ControlIndex);
+            Control c;
+            if (!ControlList.TryGetValue(ControlIndex, out c)) return;
+            pnlContainer.Controls.Remove(c);
+            // The children after it move down one key, so the keys stay 1..Count with no gaps.
+            for (int i = ControlIndex; i < ControlList.Count; i++)
+                ControlList[i] = ControlList[i + 1];
+            ControlList.Remove(ControlList.Count);
+            // The displayed child keeps its place; if it was the one removed, the child that now
+            // has its key (or the new last one) is shown.
+            if (CurrentlyDisplayedControl > ControlIndex)
+                CurrentlyDisplayedControl--;
+            else if (CurrentlyDisplayedControl == ControlIndex)
+            {
+                CurrentlyDisplayedControl = Math.Min(ControlIndex, ControlList.Count);
+                if (ControlList.TryGetValue(CurrentlyDisplayedControl, out c)) c.Visible = true;
+            }
+            // Before InitControl nothing is displayed and the buttons stay off.
+            if (CurrentlyDisplayedControl != 0) SetButtons();
         }
 
         public void SetTitle(string Titletext)

@@ -132,8 +132,9 @@ namespace TheatreInfoControl
             try
             {
                 // The whole -URL value is wrapped in double quotes so that it reaches the map
-                // application as one argument.
-                ProcessStartInfo info = new ProcessStartInfo(strLoader, @"-URL ""http://www.google.com/gmm/x?action=LOCN&a=" + PostCode + @"&title=" + _theatreName +@"""");
+                // application as one argument; the values in it are escaped for the query, so no
+                // space, '&' or '"' in them breaks the query or the argument.
+                ProcessStartInfo info = new ProcessStartInfo(strLoader, @"-URL ""http://www.google.com/gmm/x?action=LOCN&a=" + Uri.EscapeDataString(PostCode) + @"&title=" + Uri.EscapeDataString(_theatreName) +@"""");
                 Process p = new Process();
                 p.StartInfo = info;
                 p.Start();

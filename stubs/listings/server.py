@@ -118,8 +118,8 @@ def poster(mid):
 
 
 def geocode(query):
-    lat = float(query["lat"][0].replace(",", "."))
-    lng = float(query["lng"][0].replace(",", "."))
+    lat = float(query["lat"][0])
+    lng = float(query["lng"][0])
     code, clat, clng = min(DATA["postalcodes"], key=lambda p: (p[1] - lat) ** 2 + (p[2] - lng) ** 2)
     return ("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<geonames>\n<code><postalcode>%s</postalcode><lat>%s</lat><lng>%s</lng></code>\n</geonames>\n"
             % (code, clat, clng))

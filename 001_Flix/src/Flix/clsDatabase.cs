@@ -56,17 +56,13 @@ namespace Flix
             {
                 //Couldn't find DB xml files, create empty ones
                 clsSupport.LogError(null, "DB Files not found, creating new files...");
-                // The files are written before the columns exist. The new files therefore hold the
-                // tables as they are at this moment, and the columns are added afterwards only in
-                // memory.
-                if (!SaveData())
+                // The columns are added before the files are written, so the new files hold them.
+                // Tables that loaded before the missing file keep their columns and rows.
+                if (!CreateColumns() || !SaveData())
                 {
-                    //Failed to create new files, return false
+                    //Failed to create the columns or new files, return false
                     return false;
                 }
-                // The return value of CreateColumns is not checked, so this branch reports true
-                // even if column creation fails.
-                CreateColumns();
                 return true;
             }
             catch (Exception ex)
@@ -120,46 +116,58 @@ namespace Flix
         {
             try
             {
-                // This must run only on tables without columns. Adding a name that already exists
-                // throws, and the catch below then turns that into false.
+                // Only tables without columns get them; a table whose schema has loaded keeps its
+                // own.
                 clsSupport.LogError(null, "Creating database columns...");
                 //Create the configuration columns
-                tbConfig.Columns.Add("Country");	// Country
-                tbConfig.Columns.Add("PostCode"); // PostCode
-                tbConfig.Columns.Add("Posters", typeof(System.Boolean)); //Posters?
-                tbConfig.Columns.Add("LastUpdate", typeof(System.DateTime)); // LastUpdate
-                tbConfig.Columns.Add("Version"); // Installed version
+                if (tbConfig.Columns.Count == 0)
+                {
+                    tbConfig.Columns.Add("Country");	// Country
+                    tbConfig.Columns.Add("PostCode"); // PostCode
+                    tbConfig.Columns.Add("Posters", typeof(System.Boolean)); //Posters?
+                    tbConfig.Columns.Add("LastUpdate", typeof(System.DateTime)); // LastUpdate
+                    tbConfig.Columns.Add("Version"); // Installed version
+                }
 
                 //Create the movie columns
-                tbMovies.Columns.Add("MovieID", typeof(System.Int32)); // MovieNo or rowID
-                tbMovies.Columns.Add("MovieName"); // MovieName
-                tbMovies.Columns.Add("MovieCert"); // MovieCert
-                tbMovies.Columns.Add("MovieSynopsis"); // MovieSynopsis
-                // Typed as object so the poster can hold raw bytes. GetMovies casts it back to
-                // byte[], so only byte[] or DBNull may be stored here.
-                tbMovies.Columns.Add("MoviePoster", typeof(object)); // MoviePoster
-                tbMovies.Columns.Add("MovieRuntime"); // MovieRuntime
-                tbMovies.Columns.Add("MovieCast"); // MovieCast
-                tbMovies.Columns.Add("MovieTheatres"); // MovieTheatres
-                tbMovies.Columns.Add("Region"); // Region
+                if (tbMovies.Columns.Count == 0)
+                {
+                    tbMovies.Columns.Add("MovieID", typeof(System.Int32)); // MovieNo or rowID
+                    tbMovies.Columns.Add("MovieName"); // MovieName
+                    tbMovies.Columns.Add("MovieCert"); // MovieCert
+                    tbMovies.Columns.Add("MovieSynopsis"); // MovieSynopsis
+                    // Typed as object so the poster can hold raw bytes. GetMovies casts it back to
+                    // byte[], so only byte[] or DBNull may be stored here.
+                    tbMovies.Columns.Add("MoviePoster", typeof(object)); // MoviePoster
+                    tbMovies.Columns.Add("MovieRuntime"); // MovieRuntime
+                    tbMovies.Columns.Add("MovieCast"); // MovieCast
+                    tbMovies.Columns.Add("MovieTheatres"); // MovieTheatres
+                    tbMovies.Columns.Add("Region"); // Region
+                }
 
                 //Create the theatre columns
-                tbTheatres.Columns.Add("TheatreID", typeof(System.Int32)); // TheatreID
-                tbTheatres.Columns.Add("TheatreName"); // TheatreName
-                tbTheatres.Columns.Add("TheatreDescription"); // TheatreDescription
-                tbTheatres.Columns.Add("TheatrePhone"); // TheatrePhone
-                tbTheatres.Columns.Add("TheatreWebsite"); // TheatreWebsite
-                tbTheatres.Columns.Add("TheatreAddress"); // TheatreAddress
-                tbTheatres.Columns.Add("TheatreScreens"); // TheatreScreens
-                tbTheatres.Columns.Add("TheatreSound"); // TheatreSound
-                tbTheatres.Columns.Add("Region"); // Region
+                if (tbTheatres.Columns.Count == 0)
+                {
+                    tbTheatres.Columns.Add("TheatreID", typeof(System.Int32)); // TheatreID
+                    tbTheatres.Columns.Add("TheatreName"); // TheatreName
+                    tbTheatres.Columns.Add("TheatreDescription"); // TheatreDescription
+                    tbTheatres.Columns.Add("TheatrePhone"); // TheatrePhone
+                    tbTheatres.Columns.Add("TheatreWebsite"); // TheatreWebsite
+                    tbTheatres.Columns.Add("TheatreAddress"); // TheatreAddress
+                    tbTheatres.Columns.Add("TheatreScreens"); // TheatreScreens
+                    tbTheatres.Columns.Add("TheatreSound"); // TheatreSound
+                    tbTheatres.Columns.Add("Region"); // Region
+                }
 
                 //Create the showtime columns
-                tbShowtimes.Columns.Add("TheatreID", typeof(System.Int32)); // TheatreID
-                tbShowtimes.Columns.Add("MovieID", typeof(System.Int32)); // MovieID
-                tbShowtimes.Columns.Add("MovieName"); // MovieName
-                tbShowtimes.Columns.Add("ShowTimeDay"); // Day
-                tbShowtimes.Columns.Add("ShowTimeTimes"); // Times
+                if (tbShowtimes.Columns.Count == 0)
+                {
+                    tbShowtimes.Columns.Add("TheatreID", typeof(System.Int32)); // TheatreID
+                    tbShowtimes.Columns.Add("MovieID", typeof(System.Int32)); // MovieID
+                    tbShowtimes.Columns.Add("MovieName"); // MovieName
+                    tbShowtimes.Columns.Add("ShowTimeDay"); // Day
+                    tbShowtimes.Columns.Add("ShowTimeTimes"); // Times
+                }
                 clsSupport.LogError(null, "Database column creation complete!");
                 return true;
             }
@@ -540,8 +548,9 @@ namespace Flix
             tbConfig.Rows[0]["LastUpdate"] = Core.LastUpdate;
             // Version is always set from the running assembly, not from Core.
             tbConfig.Rows[0]["Version"] = clsSupport.GetAssemblyVersion();
-            // The return value of SaveData is not checked. Failures are only logged inside it.
-            SaveData();
+            // A failed save is logged inside SaveData and reported here, as on closing.
+            if (!SaveData())
+                clsSupport.ShowError("Saving the database", "An error occurred saving data to storage. Check the log for details");
         }
         #endregion DB Updates
     }

@@ -303,7 +303,7 @@ namespace Flix
 
             if (StatusCode != 200 || source == "") return;
 
-            Regex rx = new Regex("(?<=<h3>Synopsis</h3>).*(?=</p>)", RegexOptions.Singleline);
+            Regex rx = new Regex("(?<=<h3>Synopsis</h3>).*</p>", RegexOptions.Singleline);
             Match m = rx.Match(source);
 
             if (m.Success)
@@ -370,14 +370,15 @@ namespace Flix
                         System.Net.HttpWebResponse webres = null;
 
                         webreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(imageURL);
-                        webres = (System.Net.HttpWebResponse)webreq.GetResponse();
-                        Stream stream = webres.GetResponseStream();
-                        BinaryReader br = new BinaryReader(stream);
-                        byte[] data = br.ReadBytes((int)webres.ContentLength);
+                        using (webres = (System.Net.HttpWebResponse)webreq.GetResponse())
+                        {
+                            Stream stream = webres.GetResponseStream();
+                            MemoryStream body = new MemoryStream();
+                            stream.CopyTo(body);
+                            byte[] data = body.ToArray();
 
-                        _movie.MoviePoster = data.ToArray();
-
-                        webres.Close();
+                            _movie.MoviePoster = data.ToArray();
+                        }
 
                     }
                     catch (Exception ex)
@@ -440,6 +441,7 @@ namespace Flix
             if (m.Success) SetMovieURL(MovieID, m.Value);
 
             if(source.Contains("Aucune séance pour")) return;
+            if (!source.Contains("<th scope") || !source.Contains("</table></div>")) return;
 
             source = source.Substring(source.IndexOf("<th scope"));
             source = source.Substring(0, source.IndexOf("</table></div>"));
@@ -448,7 +450,7 @@ namespace Flix
 
             if (times.Length == 0) return;
 
-            for (int i = 0; i < times.Length; i += 2)
+            for (int i = 0; i + 1 < times.Length; i += 2)
             {
                 clsShowtime s = new clsShowtime();
                 s.MovieID = MovieID;

@@ -78,6 +78,7 @@ namespace Flix
                 double Longitude = position.Longitude;
                 
                 FindPostcode(Latitude, Longitude, true);
+                LookupInProgress = false;
             }
         }
         /// <summary>
@@ -117,9 +118,15 @@ namespace Flix
         {
             ConfigFormInstance.Progress("Looking up " + Lat.ToString() + " | " + Lon.ToString());
             clsGeoCoder g = new clsGeoCoder();
-            string Location = g.GetLocation(Lat.ToString(), Lon.ToString());
-            // A result starting with "ER_" marks an error and is shown without that prefix.
-            if (Location.StartsWith("ER_")) ConfigFormInstance.Progress("Error: " + Location.Replace("ER_", ""));
+            // The request takes a decimal point whatever the device's locale.
+            string Location = g.GetLocation(Lat.ToString(System.Globalization.CultureInfo.InvariantCulture), Lon.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            // A result starting with "ER_" marks an error; it is shown without that prefix, and the
+            // postcode is left as it was.
+            if (Location.StartsWith("ER_"))
+            {
+                ConfigFormInstance.Progress("Error: " + Location.Replace("ER_", ""));
+                return;
+            }
             ConfigFormInstance.Progress("");
             ConfigFormInstance.SetLocation(Location);
         }

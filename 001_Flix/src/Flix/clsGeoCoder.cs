@@ -16,7 +16,7 @@ namespace Flix
 
         /// <summary>
         /// Returns "" when no postalcode element is found. On failure it returns "ER_" plus the
-        /// exception text, so callers must check for that prefix.
+        /// exception's message, so callers must check for that prefix.
         /// </summary>
         private string DoLookup(string lat, string lng)
         {
@@ -24,22 +24,25 @@ namespace Flix
             {
                 string xml = "http://ws.geonames.org/findNearbyPostalCodes?lat=" + lat + "&lng=" + lng + "&maxRows=1&style=SHORT";
                 clsSupport.LogError(null, "URL: " + xml);
-                XmlTextReader xtr = new XmlTextReader(xml);
-                xtr.XmlResolver = null;
-                xtr.WhitespaceHandling = WhitespaceHandling.Significant;
-                while (xtr.Read())
+                // Closing the reader closes its network stream on every path.
+                using (XmlTextReader xtr = new XmlTextReader(xml))
                 {
-                    clsSupport.LogError(null, xtr.Name + " - " + xtr.Value);
-                    // Only the first postal code is read, since maxRows=1.
-                    if (xtr.Name == "postalcode")
-                        return (xtr.ReadString());
+                    xtr.XmlResolver = null;
+                    xtr.WhitespaceHandling = WhitespaceHandling.Significant;
+                    while (xtr.Read())
+                    {
+                        clsSupport.LogError(null, xtr.Name + " - " + xtr.Value);
+                        // Only the first postal code is read, since maxRows=1.
+                        if (xtr.Name == "postalcode")
+                            return (xtr.ReadString());
+                    }
+                    return "";
                 }
-                return "";
             }
             catch (Exception exc)
             {
                 clsSupport.LogError(exc, "Geocoding");
-                return "ER_" + exc;
+                return "ER_" + exc.Message;
             }
         }
     }

@@ -405,13 +405,13 @@ namespace Flix
             //-----------------------------------------------------------------------------------
 
             // Movie Synopsis
-            Regex rx = new Regex("(?<=<h3>Inhalt</h3>).*(?=</p>)", RegexOptions.Singleline);
+            Regex rx = new Regex("(?<=<h3>Inhalt</h3>).*</p>", RegexOptions.Singleline);
             Match m = rx.Match(source);
 
             if (m.Success)
             {
-                // The greedy match runs to the last "</p>", so it is cut back to the first
-                // paragraph after "<p>" (3 characters).
+                // The greedy match runs to and takes in the last "</p>", so it is cut back to the
+                // first paragraph after "<p>" (3 characters).
                 string temp = m.Value.Substring(m.Value.IndexOf("<p>") + 3);
                 temp = temp.Substring(0, temp.IndexOf("</p>"));
                 _movie.MovieSynopsis = temp;
@@ -487,14 +487,17 @@ namespace Flix
                         System.Net.HttpWebResponse webres = null;
 
                         webreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(imageURL);
-                        webres = (System.Net.HttpWebResponse)webreq.GetResponse();
-                        Stream stream = webres.GetResponseStream();
-                        BinaryReader br = new BinaryReader(stream);
-                        byte[] data = br.ReadBytes((int)webres.ContentLength);
+                        // The response is closed however the read ends. The body is read to its
+                        // end, so a reply without a Content-Length is read as well.
+                        using (webres = (System.Net.HttpWebResponse)webreq.GetResponse())
+                        {
+                            Stream stream = webres.GetResponseStream();
+                            MemoryStream body = new MemoryStream();
+                            stream.CopyTo(body);
+                            byte[] data = body.ToArray();
 
-                        _movie.MoviePoster = data.ToArray();
-
-                        webres.Close();
+                            _movie.MoviePoster = data.ToArray();
+                        }
 
                     }
                     catch (Exception ex)
@@ -574,17 +577,19 @@ namespace Flix
 
 
             if(source.Contains("Es konnten keine Vorstellungen von")) return;
+            // A page without the showtimes table (an error or a changed page) has none to read.
+            if (!source.Contains("<th scope") || !source.Contains("</table></div>")) return;
 
             source = source.Substring(source.IndexOf("<th scope"));
             source = source.Substring(0, source.IndexOf("</table></div>"));
 
             // Elements are read in pairs: the even one gives the day (text up to "</th>") and the
-            // next one gives that day's times.
+            // next one gives that day's times. A last day with no times after it is left out.
             string[] times = Regex.Split(source.Substring(30), "<th scope=\"row\" align=\"right\">");
 
             if (times.Length == 0) return;
 
-            for (int i = 0; i < times.Length; i += 2)
+            for (int i = 0; i + 1 < times.Length; i += 2)
             {
                 clsShowtime s = new clsShowtime();
                 s.MovieID = MovieID;

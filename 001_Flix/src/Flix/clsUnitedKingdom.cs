@@ -324,12 +324,12 @@ namespace Flix
             if (StatusCode != 200 || _source == "") return;
 
             #region Get movie synopsis
-            Regex MovieSynopsisRegex = new Regex("(?<=<h3>Synopsis</h3>).*(?=</p>)", RegexOptions.Singleline);
+            Regex MovieSynopsisRegex = new Regex("(?<=<h3>Synopsis</h3>).*</p>", RegexOptions.Singleline);
             Match MovieSynopsisMatch = MovieSynopsisRegex.Match(_source);
             if (MovieSynopsisMatch.Success)
             {
-                // The match runs greedily to the last "</p>". The synopsis is the text of the
-                // first paragraph after the heading.
+                // The match runs greedily to and takes in the last "</p>". The synopsis is the
+                // text of the first paragraph after the heading.
                 string s = MovieSynopsisMatch.Value.Substring(MovieSynopsisMatch.Value.IndexOf("<p>") + 3);
                 s = s.Substring(0, s.IndexOf("</p>"));
                 _movie.MovieSynopsis = s;
@@ -402,14 +402,17 @@ namespace Flix
                     {
                         HttpWebRequest connection = null; HttpWebResponse response = null;
                         connection = (HttpWebRequest)HttpWebRequest.Create(_posterURL);
-                        response = (HttpWebResponse)connection.GetResponse();
-
-                        System.IO.Stream stream = response.GetResponseStream();
-                        System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);
-                        // The whole body is read in one call, sized by the Content-Length header.
-                        byte[] aaa = reader.ReadBytes((int)response.ContentLength);
-                        _movie.MoviePoster = aaa.ToArray();
-                        response.Close();
+                        // The response is closed however the read ends.
+                        using (response = (HttpWebResponse)connection.GetResponse())
+                        {
+                            System.IO.Stream stream = response.GetResponseStream();
+                            // The whole body is read to its end, so a reply without a
+                            // Content-Length header is read as well.
+                            System.IO.MemoryStream body = new System.IO.MemoryStream();
+                            stream.CopyTo(body);
+                            byte[] aaa = body.ToArray();
+                            _movie.MoviePoster = aaa.ToArray();
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -482,6 +485,8 @@ namespace Flix
             #endregion
 
             if (source.Contains("No showtimes for")) return;
+            // A page without the showtimes table (an error or a changed page) has none to read.
+            if (!source.Contains("<th scope") || !source.Contains("</table></div>")) return;
 
             source = source.Substring(source.IndexOf("<th scope"));
             source = source.Substring(0, source.IndexOf("</table></div>"));
@@ -492,8 +497,9 @@ namespace Flix
 
             if (ShowTimesSplit.Length == 0) return;
 
-            // Pieces are read in pairs: the day label, then that day's times.
-            for (int i = 0; i < ShowTimesSplit.Length; i += 2)
+            // Pieces are read in pairs: the day label, then that day's times. A last day label
+            // with no times after it is left out.
+            for (int i = 0; i + 1 < ShowTimesSplit.Length; i += 2)
             {
                 clsShowtime ShowTime = new clsShowtime();
                 ShowTime.MovieID = MovieID;

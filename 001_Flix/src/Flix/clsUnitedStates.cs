@@ -319,12 +319,12 @@ namespace Flix
             if (statusCode == 200 && source != "")
             {
                 // This page keeps its newlines, so each match must lie on one line.
-                Regex reSynopsis = new Regex("(?<=<h3>Synopsis</h3>).*(?=</p>)", RegexOptions.IgnoreCase);
+                Regex reSynopsis = new Regex("(?<=<h3>Synopsis</h3>).*</p>", RegexOptions.IgnoreCase);
                 Match matchSynopsis = reSynopsis.Match(source);
                 if (matchSynopsis.Success)
                 {
-                    // The greedy match may cover several paragraphs, so only the first <p>…</p> is
-                    // kept.
+                    // The greedy match takes in the last "</p>" on the line and may cover several
+                    // paragraphs, so only the first <p>…</p> is kept.
                     string synopsis = matchSynopsis.Value.Substring(matchSynopsis.Value.IndexOf("<p>") + 3);
                     synopsis = synopsis.Substring(0, synopsis.IndexOf("</p>"));
                     _movie.MovieSynopsis = synopsis;
@@ -392,14 +392,18 @@ namespace Flix
                             HttpWebResponse response = null;
 
                             request = (HttpWebRequest)WebRequest.Create(strURL);
-                            response = (HttpWebResponse)request.GetResponse();
-                            Stream stream = response.GetResponseStream();
+                            // The response is closed however the read ends.
+                            using (response = (HttpWebResponse)request.GetResponse())
+                            {
+                                Stream stream = response.GetResponseStream();
 
-                            BinaryReader reader = new BinaryReader(stream);
-                            // Reads exactly the advertised length in one call.
-                            Byte[] lnByte = reader.ReadBytes((int)response.ContentLength);
-                            _movie.MoviePoster = lnByte.ToArray();
-                            response.Close();
+                                // Reads the body to its end, so a reply without a Content-Length
+                                // is read as well.
+                                MemoryStream body = new MemoryStream();
+                                stream.CopyTo(body);
+                                Byte[] lnByte = body.ToArray();
+                                _movie.MoviePoster = lnByte.ToArray();
+                            }
                         }
                         catch (Exception exc)
                         {
@@ -475,6 +479,9 @@ namespace Flix
 
             if (source.Contains("No showtimes for"))
                 return;
+            // A page without the showtimes table (an error or a changed page) has none to read.
+            if (!source.Contains("<th scope") || !source.Contains("</table></div>"))
+                return;
 
             source = source.Substring(source.IndexOf("<th scope"));
             source = source.Substring(0, source.IndexOf("</table></div>"));
@@ -485,8 +492,8 @@ namespace Flix
                 return;
 
             // Pieces come in pairs: the day label, ending at </th>, sits at an even index and its
-            // times at the next one.
-            for (int i = 0; i < arrShowTimes.Length; i += 2)
+            // times at the next one. A last day label with no times after it is left out.
+            for (int i = 0; i + 1 < arrShowTimes.Length; i += 2)
             {
                 clsShowtime st = new clsShowtime();
 

@@ -63,6 +63,7 @@ namespace Flix
             {
                 frmConfig f = new frmConfig(this.Core);
                 f.ShowDialog();
+                f.Dispose();
                 this.Core.WriteConfig();
             }
 
@@ -154,6 +155,7 @@ namespace Flix
         {
             frmConfig f = new frmConfig(this.Core);
             f.ShowDialog();
+            f.Dispose();
             this.Core.WriteConfig();
         }
         /// <summary>
