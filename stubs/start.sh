@@ -11,5 +11,5 @@ cp "$top/stubs/GoogleMaps/bin/Debug/GoogleMaps.exe" "/Program Files/GoogleMaps/G
 python3 "$top/stubs/listings/server.py" "$port" &
 server=$!
 trap 'kill $server' EXIT
-cd "$top/001_Flix/bin/Debug"
+cd "$top/Flix/bin/Debug"
 http_proxy=http://127.0.0.1:$port MONO_IOMAP=all mono Flix.exe
