@@ -84,7 +84,7 @@ namespace Flix
             source = source.Replace("\n", "").Replace("> <", "><");
             string[] theatres = (Regex.Split(source, "</option>"));
 
-            string FAtrow = "";
+            string currentRegion = "";
 
             for (int i = 0; i < theatres.Length; i++)
             {
@@ -97,7 +97,7 @@ namespace Flix
                         Regex rx = new Regex("(?<=---).*(?=:)", RegexOptions.Singleline);
                         Match m = rx.Match(theatres[i].ToString());
 
-                        if (m.Success) FAtrow = m.Value;
+                        if (m.Success) currentRegion = m.Value;
                     }
                     else if (!theatres[i].Contains("<option disabled"))
                     {
@@ -139,7 +139,7 @@ namespace Flix
                         t.TheatreAddress = TheatreAddress;
                         t.TheatreScreens = TheatreScreens;
                         t.TheatreSound = TheatreSound;
-                        t.Region = FAtrow;
+                        t.Region = currentRegion;
 
                         Theatres.Add(t);
 
@@ -240,7 +240,7 @@ namespace Flix
             _source = _source.Replace("\n", "").Replace("> <", "><");
             string[] movies = (Regex.Split(_source, "</option>"));
 
-            string FAtrow = "";
+            string currentRegion = "";
 
             for (int i = 0; i < movies.Length; i++)
             {
@@ -254,7 +254,7 @@ namespace Flix
                         Regex rx = new Regex("(?<=---).*(?=:)", RegexOptions.Singleline);
                         Match mf = rx.Match(movies[i].ToString());
 
-                        if (mf.Success) FAtrow = mf.Value;
+                        if (mf.Success) currentRegion = mf.Value;
                     }
                     else if (!movies[i].Contains("<option disabled"))
                     {
@@ -278,7 +278,7 @@ namespace Flix
                             m.MovieName = "";
                         }
 
-                        m.Region = FAtrow;
+                        m.Region = currentRegion;
                         Movies.Add(m);
                     }
 

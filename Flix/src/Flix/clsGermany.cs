@@ -110,7 +110,7 @@ namespace Flix
 
             //-----------------------------------------------------------------------------------
 
-            string FAtrow = "";
+            string currentRegion = "";
 
             // Option texts come in three kinds. A "---" header sets the region for the theatres
             // that follow it (text up to the last ':', "---Nord:" gives "Nord"). Disabled options
@@ -126,7 +126,7 @@ namespace Flix
                         Regex rx = new Regex("(?<=---).*(?=:)", RegexOptions.Singleline);
                         Match m = rx.Match(theatres[i].ToString());
 
-                        if (m.Success) FAtrow = m.Value;
+                        if (m.Success) currentRegion = m.Value;
                     }
                     else if (!theatres[i].Contains("<option disabled"))
                     {
@@ -181,7 +181,7 @@ namespace Flix
                         t.TheatreScreens = TheatreScreens;
                         t.TheatreSound = TheatreSound;
                         // In GetShowTimes only theatres and films with equal Region are paired.
-                        t.Region = FAtrow;
+                        t.Region = currentRegion;
 
                         Theatres.Add(t);
 
@@ -327,7 +327,7 @@ namespace Flix
             //                  <option value="432/-1/-2">&nbsp;&nbsp;&nbsp;Ladybugs - Das Marienkäfer-Ballett</option>
             // -----------------------------
 
-            string FAtrow = "";
+            string currentRegion = "";
 
             for (int i = 0; i < movies.Length; i++)
             {
@@ -341,7 +341,7 @@ namespace Flix
                         Regex rx = new Regex("(?<=---).*(?=:)", RegexOptions.Singleline);
                         Match mf = rx.Match(movies[i].ToString());
 
-                        if (mf.Success) FAtrow = mf.Value;
+                        if (mf.Success) currentRegion = mf.Value;
                     }
                     else if (!movies[i].Contains("<option disabled"))
                     {
@@ -370,8 +370,8 @@ namespace Flix
                             m.MovieName = ""; // if nothing found leave empty
                         }
 
-                        // save fat arrow
-                        m.Region = FAtrow;
+                        // save the region
+                        m.Region = currentRegion;
                         Movies.Add(m);
                     }
 
