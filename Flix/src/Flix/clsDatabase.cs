@@ -287,8 +287,7 @@ namespace Flix
                 return "";
             try
             {
-                string s = tbConfig.Rows[0]["PostCode"].ToString();
-                return s;
+                return tbConfig.Rows[0]["PostCode"].ToString();
             }
             catch (Exception ex)
             {
@@ -306,8 +305,7 @@ namespace Flix
                 return "";
             try
             {
-                string s = tbConfig.Rows[0]["Country"].ToString();
-                return s;
+                return tbConfig.Rows[0]["Country"].ToString();
             }
             catch (Exception ex)
             {
@@ -327,8 +325,7 @@ namespace Flix
             {
                 // Convert.ToBoolean throws on DBNull, so an unset Posters value is logged and
                 // returns false.
-                bool b = Convert.ToBoolean(tbConfig.Rows[0]["Posters"]);
-                return b;
+                return Convert.ToBoolean(tbConfig.Rows[0]["Posters"]);
             }
             catch (Exception ex)
             {
@@ -348,8 +345,7 @@ namespace Flix
                 return new DateTime(1753, 1, 1);
             try
             {
-                DateTime d = Convert.ToDateTime(tbConfig.Rows[0]["LastUpdate"]);
-                return d;
+                return Convert.ToDateTime(tbConfig.Rows[0]["LastUpdate"]);
             }
             catch (Exception ex)
             {
@@ -525,8 +521,7 @@ namespace Flix
             // and an unset value returns "".
             if (tbConfig.Rows.Count == 0)
                 return "";
-            string s = tbConfig.Rows[0]["Version"].ToString();
-            return s;
+            return tbConfig.Rows[0]["Version"].ToString();
         }
 
         #endregion Functions to retrieve data

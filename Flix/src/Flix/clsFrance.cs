@@ -82,7 +82,7 @@ namespace Flix
             source = source.Remove(0, source.IndexOf(opt) + opt.Length);
             source = source.Remove(source.IndexOf("</select>"), source.Length - source.IndexOf("</select"));
             source = source.Replace("\n", "").Replace("> <", "><");
-            string[] theatres = (Regex.Split(source, "</option>"));
+            string[] theatres = Regex.Split(source, "</option>");
 
             string currentRegion = "";
 
@@ -95,7 +95,7 @@ namespace Flix
                     if (theatres[i].Contains("---"))
                     {
                         Regex rx = new Regex("(?<=---).*(?=:)", RegexOptions.Singleline);
-                        Match m = rx.Match(theatres[i].ToString());
+                        Match m = rx.Match(theatres[i]);
 
                         if (m.Success) currentRegion = m.Value;
                     }
@@ -104,7 +104,7 @@ namespace Flix
                         clsMovieTheatre t = new clsMovieTheatre();
 
                         Regex rx = new Regex("(?<=<option value=\").*(?=\")", RegexOptions.Singleline);
-                        Match m = rx.Match(theatres[i].ToString());
+                        Match m = rx.Match(theatres[i]);
 
                         if (m.Success)
                             t.TheatreID = Convert.ToInt32(m.Value);
@@ -114,7 +114,7 @@ namespace Flix
                         }
 
                         Regex namerx = new Regex("(?<=\">).*", RegexOptions.Singleline);
-                        Match namem = namerx.Match(theatres[i].ToString().Replace("\" >", "\">"));
+                        Match namem = namerx.Match(theatres[i].Replace("\" >", "\">"));
 
                         if (namem.Success)
                         {
@@ -238,7 +238,7 @@ namespace Flix
             _source = _source.Remove(0, _source.IndexOf(opt) + opt.Length);
             _source = _source.Remove(_source.IndexOf("</select>"), _source.Length - _source.IndexOf("</select"));
             _source = _source.Replace("\n", "").Replace("> <", "><");
-            string[] movies = (Regex.Split(_source, "</option>"));
+            string[] movies = Regex.Split(_source, "</option>");
 
             string currentRegion = "";
 
@@ -252,14 +252,14 @@ namespace Flix
                     if (movies[i].Contains("---"))
                     {
                         Regex rx = new Regex("(?<=---).*(?=:)", RegexOptions.Singleline);
-                        Match mf = rx.Match(movies[i].ToString());
+                        Match mf = rx.Match(movies[i]);
 
                         if (mf.Success) currentRegion = mf.Value;
                     }
                     else if (!movies[i].Contains("<option disabled"))
                     {
                         Regex rx = new Regex("(?<=<option value=\").*(?=\")", RegexOptions.Singleline);
-                        Match mi = rx.Match(movies[i].ToString());
+                        Match mi = rx.Match(movies[i]);
 
                         if (mi.Success)
                             m.MovieID = Convert.ToInt32(mi.Value);
@@ -267,7 +267,7 @@ namespace Flix
                             return;
 
                         Regex namerx = new Regex("(?<=\">).*", RegexOptions.Singleline);
-                        Match namem = namerx.Match(movies[i].ToString().Replace("\" >", "\">"));
+                        Match namem = namerx.Match(movies[i].Replace("\" >", "\">"));
 
                         if (namem.Success)
                         {
@@ -366,18 +366,13 @@ namespace Flix
 
                     try
                     {
-                        System.Net.HttpWebRequest webreq = null;
-                        System.Net.HttpWebResponse webres = null;
-
-                        webreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(imageURL);
-                        using (webres = (System.Net.HttpWebResponse)webreq.GetResponse())
+                        System.Net.HttpWebRequest webreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(imageURL);
+                        using (System.Net.HttpWebResponse webres = (System.Net.HttpWebResponse)webreq.GetResponse())
                         {
                             Stream stream = webres.GetResponseStream();
                             MemoryStream body = new MemoryStream();
                             stream.CopyTo(body);
-                            byte[] data = body.ToArray();
-
-                            _movie.MoviePoster = data.ToArray();
+                            _movie.MoviePoster = body.ToArray();
                         }
 
                     }
@@ -458,9 +453,7 @@ namespace Flix
                 s.MovieName = MovieName;
                 s.ShowTimeDay = times[i].Substring(0, times[i].IndexOf("</th>"));
 
-                string temp = times[i + 1].ToString().Replace("</th>", "").Replace("</td>", "").Replace("</tr>", "").Replace("<tr>", "").Replace("</table>", "").Replace("<td>", "\t").Replace(" <span style=\"font-size:75%\">(V.O)</span>", "");
-
-                s.ShowTimeTimes = temp;
+                s.ShowTimeTimes = times[i + 1].Replace("</th>", "").Replace("</td>", "").Replace("</tr>", "").Replace("<tr>", "").Replace("</table>", "").Replace("<td>", "\t").Replace(" <span style=\"font-size:75%\">(V.O)</span>", "");
 
                 ShowTimes.Add(s);
             }

@@ -106,7 +106,7 @@ namespace Flix
             //remove all the returns and html breaks from the string so we can split it easier (wont be badly effected on the database this way)
             source = source.Replace("\n", "").Replace("> <", "><");
             //split all the theatres into an array (one theatre per element)
-            string[] theatres = (Regex.Split(source, "</option>"));
+            string[] theatres = Regex.Split(source, "</option>");
 
             //-----------------------------------------------------------------------------------
 
@@ -124,7 +124,7 @@ namespace Flix
                     if (theatres[i].Contains("---"))
                     {
                         Regex rx = new Regex("(?<=---).*(?=:)", RegexOptions.Singleline);
-                        Match m = rx.Match(theatres[i].ToString());
+                        Match m = rx.Match(theatres[i]);
 
                         if (m.Success) currentRegion = m.Value;
                     }
@@ -134,7 +134,7 @@ namespace Flix
 
                         // Extracting theatre ID
                         Regex rx = new Regex("(?<=<option value=\").*(?=\")", RegexOptions.Singleline);
-                        Match m = rx.Match(theatres[i].ToString());
+                        Match m = rx.Match(theatres[i]);
 
                         // A non-numeric value makes Convert.ToInt32 throw. The catch below logs
                         // it, skips that option and carries on.
@@ -152,7 +152,7 @@ namespace Flix
                         Regex namerx = new Regex("(?<=\">).*", RegexOptions.Singleline);
                         // Both `" >` and `">` are made to match; the name is everything after
                         // them.
-                        Match namem = namerx.Match(theatres[i].ToString().Replace("\" >", "\">"));
+                        Match namem = namerx.Match(theatres[i].Replace("\" >", "\">"));
 
                         if (namem.Success)
                         {
@@ -316,7 +316,7 @@ namespace Flix
             //remove all the returns and html breaks from the string so we can split it easier (wont be badly effected on the database this way)
             _source = _source.Replace("\n", "").Replace("> <", "><");
             //split all the movies into an array (one movie per element)
-            string[] movies = (Regex.Split(_source, "</option>"));
+            string[] movies = Regex.Split(_source, "</option>");
 
             //-----------------------------------------------------------------------------------
             // Selecting <select COUNTRIES="107/85/-2">
@@ -339,7 +339,7 @@ namespace Flix
                     if (movies[i].Contains("---"))
                     {
                         Regex rx = new Regex("(?<=---).*(?=:)", RegexOptions.Singleline);
-                        Match mf = rx.Match(movies[i].ToString());
+                        Match mf = rx.Match(movies[i]);
 
                         if (mf.Success) currentRegion = mf.Value;
                     }
@@ -347,7 +347,7 @@ namespace Flix
                     {
                         // Extracting Movie ID
                         Regex rx = new Regex("(?<=<option value=\").*(?=\")", RegexOptions.Singleline);
-                        Match mi = rx.Match(movies[i].ToString());
+                        Match mi = rx.Match(movies[i]);
 
                         // Unlike the theatre loop, this returns from the method; movies already
                         // added are kept. The text after the last "</option>" has no value and
@@ -359,7 +359,7 @@ namespace Flix
 
                         // Extracting movie name
                         Regex namerx = new Regex("(?<=\">).*", RegexOptions.Singleline);
-                        Match namem = namerx.Match(movies[i].ToString().Replace("\" >", "\">"));
+                        Match namem = namerx.Match(movies[i].Replace("\" >", "\">"));
 
                         if (namem.Success)
                         {
@@ -483,20 +483,15 @@ namespace Flix
 
                     try // Getting image
                     {
-                        System.Net.HttpWebRequest webreq = null;
-                        System.Net.HttpWebResponse webres = null;
-
-                        webreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(imageURL);
+                        System.Net.HttpWebRequest webreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(imageURL);
                         // The response is closed however the read ends. The body is read to its
                         // end, so a reply without a Content-Length is read as well.
-                        using (webres = (System.Net.HttpWebResponse)webreq.GetResponse())
+                        using (System.Net.HttpWebResponse webres = (System.Net.HttpWebResponse)webreq.GetResponse())
                         {
                             Stream stream = webres.GetResponseStream();
                             MemoryStream body = new MemoryStream();
                             stream.CopyTo(body);
-                            byte[] data = body.ToArray();
-
-                            _movie.MoviePoster = data.ToArray();
+                            _movie.MoviePoster = body.ToArray();
                         }
 
                     }
@@ -599,9 +594,7 @@ namespace Flix
 
                 // Each cell start becomes a tab, so the times are stored tab-separated; the
                 // "(V.O)" marker is removed.
-                string temp = times[i + 1].ToString().Replace("</th>", "").Replace("</td>", "").Replace("</tr>", "").Replace("<tr>", "").Replace("</table>", "").Replace("<td>", "\t").Replace(" <span style=\"font-size:75%\">(V.O)</span>", "");
-
-                s.ShowTimeTimes = temp;
+                s.ShowTimeTimes = times[i + 1].Replace("</th>", "").Replace("</td>", "").Replace("</tr>", "").Replace("<tr>", "").Replace("</table>", "").Replace("<td>", "\t").Replace(" <span style=\"font-size:75%\">(V.O)</span>", "");
 
                 ShowTimes.Add(s);
             }

@@ -264,7 +264,7 @@ namespace Flix
             _source = _source.Remove(0, _source.IndexOf("<option value=\"\">All films</option>") + "<option value=\"\">All films</option>".Length);
             _source = _source.Remove(_source.IndexOf("</select>"), _source.Length - _source.IndexOf("</select"));
             _source = _source.Replace("\n", "").Replace("> <", "><");
-            string[] MovieSplit = System.Text.RegularExpressions.Regex.Split(_source, "</option>");
+            string[] MovieSplit = Regex.Split(_source, "</option>");
 
             string Region = "";
 
@@ -400,18 +400,16 @@ namespace Flix
 
                     try
                     {
-                        HttpWebRequest connection = null; HttpWebResponse response = null;
-                        connection = (HttpWebRequest)HttpWebRequest.Create(_posterURL);
+                        HttpWebRequest connection = (HttpWebRequest)HttpWebRequest.Create(_posterURL);
                         // The response is closed however the read ends.
-                        using (response = (HttpWebResponse)connection.GetResponse())
+                        using (HttpWebResponse response = (HttpWebResponse)connection.GetResponse())
                         {
                             System.IO.Stream stream = response.GetResponseStream();
                             // The whole body is read to its end, so a reply without a
                             // Content-Length header is read as well.
                             System.IO.MemoryStream body = new System.IO.MemoryStream();
                             stream.CopyTo(body);
-                            byte[] aaa = body.ToArray();
-                            _movie.MoviePoster = aaa.ToArray();
+                            _movie.MoviePoster = body.ToArray();
                         }
                     }
                     catch (Exception ex)
@@ -493,7 +491,7 @@ namespace Flix
 
             // The first 30 characters after the first "<th scope" are skipped before splitting on
             // the row headers.
-            string[] ShowTimesSplit = System.Text.RegularExpressions.Regex.Split(source.Substring(30), "<th scope=\"row\" align=\"right\">");
+            string[] ShowTimesSplit = Regex.Split(source.Substring(30), "<th scope=\"row\" align=\"right\">");
 
             if (ShowTimesSplit.Length == 0) return;
 
@@ -509,8 +507,7 @@ namespace Flix
                 //Set the day
                 ShowTime.ShowTimeDay = ShowTimesSplit[i].Substring(0, ShowTimesSplit[i].IndexOf("</th>"));
                 //Set the showtimes
-                String s = ShowTimesSplit[i + 1].Replace("</th>", "").Replace("</td>", "").Replace("</tr>", "").Replace("<tr>", "").Replace("</table>", "").Replace("<td>", "\t");
-                ShowTime.ShowTimeTimes = s;
+                ShowTime.ShowTimeTimes = ShowTimesSplit[i + 1].Replace("</th>", "").Replace("</td>", "").Replace("</tr>", "").Replace("<tr>", "").Replace("</table>", "").Replace("<td>", "\t");
 
                 //Add the showtime
                 ShowTimes.Add(ShowTime);

@@ -102,7 +102,7 @@ namespace Flix
                         if (arrOptions[i].Contains("---"))
                         {
                             Regex reRegion = new Regex(@"(?<=---).*(?=:)", RegexOptions.IgnoreCase);
-                            Match matchRegion = reRegion.Match(arrOptions[i].ToString());
+                            Match matchRegion = reRegion.Match(arrOptions[i]);
                             if (matchRegion.Success)
                                 strCurrentRegion = matchRegion.Value;
                         }
@@ -114,7 +114,7 @@ namespace Flix
                             // ID throws, and the catch below skips only that option. No match at
                             // all ends the whole loop.
                             Regex ReTheatreID = new Regex("(?<=<option value=\").*(?=\")", RegexOptions.IgnoreCase);
-                            Match TheatreIDmatch = ReTheatreID.Match(arrOptions[i].ToString());
+                            Match TheatreIDmatch = ReTheatreID.Match(arrOptions[i]);
                             if (TheatreIDmatch.Success)
                                 Mt.TheatreID = Convert.ToInt32(TheatreIDmatch.Value);
                             else
@@ -124,7 +124,7 @@ namespace Flix
 
                             Regex Re = new Regex("(?<=\">).*", RegexOptions.IgnoreCase);
                             // Normalises `" >` so the `">` lookbehind finds the name.
-                            Match match = Re.Match(arrOptions[i].ToString().Replace("\" >", "\">"));
+                            Match match = Re.Match(arrOptions[i].Replace("\" >", "\">"));
                             if (match.Success)
                             {
                                 Mt.TheatreName = match.Value;
@@ -272,21 +272,21 @@ namespace Flix
                     if (arrMovies[i].Contains("---"))
                     {
                         Regex reRegion = new Regex(@"(?<=---).*(?=:)", RegexOptions.IgnoreCase);
-                        Match matchRegion = reRegion.Match(arrMovies[i].ToString());
+                        Match matchRegion = reRegion.Match(arrMovies[i]);
                         if (matchRegion.Success)
                             currentRegion = matchRegion.Value;
                     }
                     else if (!arrMovies[i].Contains("<option disabled"))
                     {
                         Regex Re = new Regex("(?<=<option value=\").*(?=\")", RegexOptions.IgnoreCase);
-                        Match match = Re.Match(arrMovies[i].ToString());
+                        Match match = Re.Match(arrMovies[i]);
                         if (match.Success)
                             mv.MovieID = Convert.ToInt32(match.Value);
                         else
                             return;
 
                         Regex ReName = new Regex("(?<=\">).*", RegexOptions.IgnoreCase);
-                        Match matchName = ReName.Match(arrMovies[i].ToString().Replace("\" >", "\">"));
+                        Match matchName = ReName.Match(arrMovies[i].Replace("\" >", "\">"));
 
                         if (matchName.Success)
                             mv.MovieName = matchName.Value;
@@ -388,12 +388,9 @@ namespace Flix
 
                         try
                         {
-                            HttpWebRequest request = null;
-                            HttpWebResponse response = null;
-
-                            request = (HttpWebRequest)WebRequest.Create(strURL);
+                            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strURL);
                             // The response is closed however the read ends.
-                            using (response = (HttpWebResponse)request.GetResponse())
+                            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                             {
                                 Stream stream = response.GetResponseStream();
 
@@ -401,8 +398,7 @@ namespace Flix
                                 // is read as well.
                                 MemoryStream body = new MemoryStream();
                                 stream.CopyTo(body);
-                                Byte[] lnByte = body.ToArray();
-                                _movie.MoviePoster = lnByte.ToArray();
+                                _movie.MoviePoster = body.ToArray();
                             }
                         }
                         catch (Exception exc)
@@ -505,9 +501,7 @@ namespace Flix
 
                 // Each time cell becomes a tab-prefixed entry, so "<td>12:00</td><td>15:30</td>"
                 // becomes "\t12:00\t15:30".
-                string strTimes = arrShowTimes[i + 1].ToString().Replace("</th>", "").Replace("</td>", "").Replace("</tr>", "").Replace("<tr>", "").Replace("</table>", "").Replace("<td>", "\t");
-
-                st.ShowTimeTimes = strTimes;
+                st.ShowTimeTimes = arrShowTimes[i + 1].Replace("</th>", "").Replace("</td>", "").Replace("</tr>", "").Replace("<tr>", "").Replace("</table>", "").Replace("<td>", "\t");
 
                 ShowTimes.Add(st);
             }

@@ -39,8 +39,7 @@ namespace Microsoft.WindowsMobile.Samples.Location
 			// result throws.
 			if (hResult != IntPtr.Zero)
 			{
-				ArgumentException ex = new ArgumentException ();
-				throw ex;
+				throw new ArgumentException ();
 			}
 		}
 	}
