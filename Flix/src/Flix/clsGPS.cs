@@ -1,15 +1,16 @@
 using System;
 using System.Windows.Forms;
 using System.Data;
+using Microsoft.WindowsMobile.Samples.Location;
 
 namespace Flix
 {
-   internal class clsGPS
+    internal class clsGPS
     {
         #region PrivateMembers
-        private Microsoft.WindowsMobile.Samples.Location.GpsDeviceState device = null;
-        private Microsoft.WindowsMobile.Samples.Location.GpsPosition position = null;
-        private Microsoft.WindowsMobile.Samples.Location.Gps gps = new Microsoft.WindowsMobile.Samples.Location.Gps();
+        private GpsDeviceState device = null;
+        private GpsPosition position = null;
+        private Gps gps = new Gps();
         private DataTable tblLocations = new DataTable();
         private EventHandler updateDataHandler;
         private frmConfig ConfigFormInstance;
@@ -43,8 +44,8 @@ namespace Flix
             ConfigForm.Progress(clsLanguage.GetMessage("OPENGPS"));
             updateDataHandler = new EventHandler(UpdateData);
 
-            gps.DeviceStateChanged += new Microsoft.WindowsMobile.Samples.Location.DeviceStateChangedEventHandler(gps_DeviceStateChanged);
-            gps.LocationChanged += new Microsoft.WindowsMobile.Samples.Location.LocationChangedEventHandler(gps_LocationChanged);
+            gps.DeviceStateChanged += new DeviceStateChangedEventHandler(gps_DeviceStateChanged);
+            gps.LocationChanged += new LocationChangedEventHandler(gps_LocationChanged);
             gps.Open();
         }
 
@@ -52,14 +53,14 @@ namespace Flix
         /// GPS events can arrive off the UI thread, so UpdateData is run through Invoke on the
         /// config form.
         /// </summary>
-        void gps_LocationChanged(object sender, Microsoft.WindowsMobile.Samples.Location.LocationChangedEventArgs args)
+        void gps_LocationChanged(object sender, LocationChangedEventArgs args)
         {
             position = args.Position;
 
             // Show the Position data on our form
             ConfigFormInstance.Invoke(updateDataHandler);
         }
-        void gps_DeviceStateChanged(object sender, Microsoft.WindowsMobile.Samples.Location.DeviceStateChangedEventArgs args)
+        void gps_DeviceStateChanged(object sender, DeviceStateChangedEventArgs args)
         {
             device = args.DeviceState;
         }
@@ -74,10 +75,7 @@ namespace Flix
             if (position.LongitudeValid && position.LatitudeValid)
             {
                 LookupInProgress = true;
-                double Latitude = position.Latitude;
-                double Longitude = position.Longitude;
-                
-                FindPostcode(Latitude, Longitude, true);
+                FindPostcode(position.Latitude, position.Longitude, true);
                 LookupInProgress = false;
             }
         }
@@ -98,7 +96,7 @@ namespace Flix
         /// </summary>
         internal void FindPostcode(double Lat, double Lon)
         {
-            double  span = 0.1;
+            double span = 0.1;
             
             ConfigFormInstance.Progress(clsLanguage.GetMessage("FINDPOSTCODE"));
             
@@ -139,11 +137,11 @@ namespace Flix
             clsSupport.LogError(null, "Looking for GPS Location match: " + LatLeft.ToString() + " - " + LatRight.ToString() + " : " + LonLeft.ToString() + " - " + LonRight.ToString());
             try
             {
-                foreach (DataRow  row in tblLocations.Rows)
+                foreach (DataRow row in tblLocations.Rows)
                 {
                     double lat = Convert.ToDouble(row["lat"]);
                     double lng = Convert.ToDouble(row["lng"]);
-                    string outcode = row["outcode"].ToString(); ;
+                    string outcode = row["outcode"].ToString();
                     if (lat >= LatLeft && lat <= LatRight && lng >= LonLeft && lng <= LonRight)
                     {
                         return outcode;

@@ -43,7 +43,7 @@ namespace Flix
             frmSplash s = new frmSplash();
             s.Show();
             Application.DoEvents();
-                         if (!clsDatabase.LoadData())
+            if (!clsDatabase.LoadData())
             {
                 clsSupport.ShowError("Opening Database", "The database could not be opened or created. Check the log for details");
                 s.Dispose();
@@ -205,7 +205,7 @@ namespace Flix
             this.lblCinemas.Visible = false;
             this.lblMovies.Visible = false;
             
-            string  Ret;
+            string Ret;
             ShowShade();
             this.Core.DoUpdate(out Ret, this);
             // Ret is matched against exact strings. Status code 0 is reported as no network; any
